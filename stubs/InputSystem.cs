@@ -17,13 +17,7 @@ namespace UnityEngine.InputSystem
         bool enabled;
         int enabledFrame;
 
-        public InputAction(string name = null, InputActionType type = InputActionType.Value, string binding = null)
-        {
-            this.name = name;
-            path = binding;
-        }
-
-        public string name { get; }
+        public InputAction(string name = null, InputActionType type = InputActionType.Value, string binding = null) => path = binding;
 
         public void Enable()
         {
