@@ -104,7 +104,8 @@ namespace UnityEngine
         internal static void Simulate()
         {
             BoxCollider[] colliders = Colliders();
-            foreach (Rigidbody body in colliders.Select(c => c.Body).Where(b => b != null).Distinct())
+            Rigidbody[] bodies = colliders.Select(c => c.Body).ToArray();
+            foreach (Rigidbody body in bodies.Where(b => b != null).Distinct())
             {
                 body.velocity += gravity * Time.fixedDeltaTime;
                 body.position += body.velocity * Time.fixedDeltaTime;
@@ -113,9 +114,12 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                foreach (BoxCollider other in colliders.Where(c => !c.isTrigger && c.Body != body && Touching(own, c, -1e-4f)))
+                for (int i = 0; i < colliders.Length; i++)
                 {
-                    PushOut(body, own, other);
+                    if (!colliders[i].isTrigger && bodies[i] != body && Touching(own, colliders[i], -1e-4f))
+                    {
+                        PushOut(body, own, colliders[i]);
+                    }
                 }
             }
 
@@ -124,8 +128,7 @@ namespace UnityEngine
             {
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
-                    Rigidbody a = colliders[i].Body, b = colliders[j].Body;
-                    if ((a != null || b != null) && a != b && Touching(colliders[i], colliders[j], 1e-3f))
+                    if ((bodies[i] != null || bodies[j] != null) && bodies[i] != bodies[j] && Touching(colliders[i], colliders[j], 1e-3f))
                     {
                         touching.Add((colliders[i], colliders[j]));
                     }
