@@ -53,13 +53,12 @@ public class EnemyCheck : MonoBehaviour
             // impulse of (6,4,0) with the default forces; the upward push is fixed and ignores the
             // direction's Y.
             playerRB.AddForce(new Vector3(pushDirection.x * pushBackForce, pushUpForce, pushDirection.z * pushBackForce), ForceMode.Impulse);
-            // Writes health directly, not through HealthManager.ChangeHealth.
-            playerHealth.health -= 1;
+            playerHealth.ChangeHealth(-1);
             StartCoroutine(BecomeInvulnerable());
         }
         else if (!isInvulnerable && collision.GetComponent<EnemyBody>() && playerHealth.health == 1)
         {
-            playerHealth.health -= 1;
+            playerHealth.ChangeHealth(-1);
         }
     }
 
@@ -78,6 +77,7 @@ public class EnemyCheck : MonoBehaviour
             timer += blinkInterval;
         }
 
+        mesh.SetActive(true);
         isInvulnerable = false;
     }
 

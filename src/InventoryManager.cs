@@ -141,7 +141,7 @@ public class InventoryManager : MonoBehaviour
                 itemSlot[i].itemImage.sprite = itemSlot[i + 1].itemSprite;
                 itemSlot[i].quantityText.text = itemSlot[i + 1].quantity.ToString();
                 itemSlot[i].quantityText.enabled = true;
-                itemSlot[i].isFull = true;
+                itemSlot[i].isFull = itemSlot[i + 1].isFull;
                 itemSlot[i + 1].EmptySlot();
             }
         }
@@ -155,6 +155,7 @@ public class InventoryManager : MonoBehaviour
             if (itemSlot[i].quantity == 0)
             {
                 itemSlot[i].AddItem(newKey.itemName, 1, newKey.keyIcon, newKey.description);
+                keys.Add(newKey);
                 break;
             }
             else if (itemSlot[i].isFull == true && i == itemSlot.Length - 1)

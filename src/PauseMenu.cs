@@ -56,6 +56,7 @@ public class PauseMenu : MonoBehaviour
     public void Resume()
     {
         pauseMenuUi.SetActive(false);
+        optionsMenuUi.SetActive(false);
         Time.timeScale = 1f;
         gameIsPaused = false;
         audioManager.PlaySFX(audioManager.unpause);

@@ -30,7 +30,7 @@ public class PersistenceScript : MonoBehaviour
     }
 
     // Carga los valores de vida y corazones
-    public void LoadPlayerState(int health, int numOfHearts)
+    public void LoadPlayerState(out int health, out int numOfHearts)
     {
         health = healthSaved;
         numOfHearts = numOfHeartsSaved;

@@ -63,6 +63,11 @@ public class TriggerImageDisplay : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        playerInputs.Disable();
+    }
+
     private void OnTriggerEnter(Collider other)
     {
         if (other.CompareTag("Player"))

@@ -222,6 +222,7 @@ namespace UnityEngine
                 {
                     o.components.OfType<MonoBehaviour>().ToList().ForEach(Sleep);
                 }
+                o.components.OfType<MonoBehaviour>().Where(b => b.awoken).ToList().ForEach(b => Send(b, "OnDestroy"));
                 o.destroyed = true;
                 o.transform.destroyed = true;
                 o.components.ForEach(c => c.destroyed = true);

@@ -225,6 +225,10 @@ public class JobTests : GameTest
         Assert.Equal((1f, false), (Time.timeScale, Shown("PausePanel")));
         Assert.True(Player.transform.position.x > 0);
         Press("start");
+        Click("OptionsButton");
+        Press("start");
+        Assert.Equal((1f, false), (Time.timeScale, Shown("OptionsPanel")));
+        Press("start");
         Click("QuitButton");
         Step();
         Assert.Equal(("MainMenu", 1f), (SceneManager.GetActiveScene().name, Time.timeScale));
@@ -382,6 +386,13 @@ public class JobTests : GameTest
         Load("MainMenu");
         Step();
         Assert.True(persistent == PersistenceScript.instance && persistent != null);
+        Click("NewGameButton");
+        Step(2);
+        Place(8, 0.9f, 0);
+        Stick(1, 0);
+        Step(20);
+        Load("DemoLevel");
+        Assert.Equal((2, 3), (Health.health, Health.numOfHearts));
     }
 
     [Fact]
