@@ -96,18 +96,18 @@ public class CharacterMovement : MonoBehaviour
 
         // Vertical speed is read before the ground check, for the rising or falling animation
         // below.
-        float moveYInput = rb.velocity.y;
+        float verticalSpeed = rb.velocity.y;
 
         CheckIfGrounded();
 
         if (!isGrounded)
         {
-            if (moveYInput > 0f)
+            if (verticalSpeed > 0f)
             {
                 animator.SetBool("isJumping", true);
                 animator.SetBool("isFalling", false);
             }
-            else if (moveYInput < -0f)
+            else if (verticalSpeed < -0f)
             {
                 animator.SetBool("isJumping", false);
                 animator.SetBool("isFalling", true);
@@ -189,11 +189,11 @@ public class CharacterMovement : MonoBehaviour
 
         if (move != 0)
         {
-            Vector3 newPosition = xAxis ? new Vector3(move, 0f, 0f) : new Vector3(0f, 0f, move);
+            Vector3 direction = xAxis ? new Vector3(move, 0f, 0f) : new Vector3(0f, 0f, move);
             // Example: speed 5 with a 0.02 s fixed step moves 0.1 units per step; holding Run uses
             // 7 for 0.14.
-            moveDirection = newPosition * currentSpeed * Time.fixedDeltaTime;
-            Quaternion lookRotation = Quaternion.LookRotation(newPosition);
+            moveDirection = direction * currentSpeed * Time.fixedDeltaTime;
+            Quaternion lookRotation = Quaternion.LookRotation(direction);
             // Faces the player along the direction of travel on the active axis.
             transform.rotation = lookRotation;
             idleTimer = 0;   

@@ -22,15 +22,15 @@ public class ItemSO : ScriptableObject
     public bool UseItem()
     {
         // Needs a GameObject tagged "Player" with HealthManager.
-        HealthManager health = GameObject.FindWithTag("Player").GetComponent<HealthManager>();
+        HealthManager healthManager = GameObject.FindWithTag("Player").GetComponent<HealthManager>();
 
         if (statToChange == StatToChange.health)
         {
             // Allowed only below max; a large heal can pass numOfHearts, and HealthManager clamps
             // it on its next Update.
-            if (health.health < health.numOfHearts)
+            if (healthManager.health < healthManager.numOfHearts)
             {
-                health.ChangeHealth(amountToChangeStat);
+                healthManager.ChangeHealth(amountToChangeStat);
                 return true;
             }
             else
@@ -42,9 +42,9 @@ public class ItemSO : ScriptableObject
         else if (statToChange == StatToChange.hearts)
         {
             // Allowed only while fewer hearts than heart images are shown.
-            if (health.numOfHearts < health.hearts.Length)
+            if (healthManager.numOfHearts < healthManager.hearts.Length)
             {
-                health.ChangeHearts(amountToChangeStat);
+                healthManager.ChangeHearts(amountToChangeStat);
                 return true;
             }
             else
