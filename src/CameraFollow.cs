@@ -59,8 +59,7 @@ public class CameraFollow : MonoBehaviour
         Vector3 desiredPosition = player.position + currentOffset;
         // Vector3.Lerp clamps t to 0..1, so a smoothSpeed of 1 or more, such as the default 2,
         // puts the camera exactly at the desired position each frame.
-        Vector3 lerpedPosition = Vector3.Lerp(transform.position, desiredPosition, smoothSpeed);
-        transform.position = lerpedPosition;
+        transform.position = Vector3.Lerp(transform.position, desiredPosition, smoothSpeed);
 
         Quaternion lookRotation = Quaternion.LookRotation(player.position - transform.position);
         transform.rotation = Quaternion.Slerp(transform.rotation, lookRotation, rotationSpeed * Time.deltaTime);

@@ -193,9 +193,8 @@ public class CharacterMovement : MonoBehaviour
             // Example: speed 5 with a 0.02 s fixed step moves 0.1 units per step; holding Run uses
             // 7 for 0.14.
             moveDirection = direction * currentSpeed * Time.fixedDeltaTime;
-            Quaternion lookRotation = Quaternion.LookRotation(direction);
             // Faces the player along the direction of travel on the active axis.
-            transform.rotation = lookRotation;
+            transform.rotation = Quaternion.LookRotation(direction);
             idleTimer = 0;   
             animator.SetBool("isRunning", true);
             
@@ -250,9 +249,8 @@ public class CharacterMovement : MonoBehaviour
         // groundLayer up to 0.4 below it.
         Vector3 rayStart = groundCheck.position + new Vector3(0, 0.1f, 0);
         RaycastHit hit;
-        Vector3 rayDirection = Vector3.down;
 
-        if (Physics.Raycast(rayStart, rayDirection, out hit, groundCheckDistance, groundLayer))
+        if (Physics.Raycast(rayStart, Vector3.down, out hit, groundCheckDistance, groundLayer))
         {
             isGrounded = true;
             coyoteTimeCounter = coyoteTime;
