@@ -107,7 +107,7 @@ public class CharacterMovement : MonoBehaviour
                 animator.SetBool("isJumping", true);
                 animator.SetBool("isFalling", false);
             }
-            else if (verticalSpeed < -0f)
+            else if (verticalSpeed < 0f)
             {
                 animator.SetBool("isJumping", false);
                 animator.SetBool("isFalling", true);
@@ -228,7 +228,7 @@ public class CharacterMovement : MonoBehaviour
     private float IntMovement(float inputX)
     {
         // Dead zone: -0.3 < x < 0.3 gives 0, 0.5 gives 1, -0.8 gives -1.
-        if (inputX > -0.3f && inputX < 0.3)
+        if (inputX > -0.3f && inputX < 0.3f)
         {
             return 0;
         }
